@@ -36,11 +36,10 @@ namespace 스마트스토어_리뷰추출기.GraphModel
                             select p.OptionName);
                 Tmp = temp.Distinct().ToList();
             }
-            // This branch reads Module_Main.StroeList and ignores TargetS. Any Type other than 0,
-            // 1 or 2 returns an empty list.
+            // Any Type other than 0, 1 or 2 returns an empty list.
             if (Type == 2)
             {
-                var temp = (from p in TmpSt.Where(p => DateTime.Compare(DateTime.Parse(S_D), DateTime.Parse(p.reviewDate)) <= 0 && DateTime.Compare(DateTime.Parse(E_D), DateTime.Parse(p.reviewDate)) >= 0)
+                var temp = (from p in TargetS.Where(p => DateTime.Compare(DateTime.Parse(S_D), DateTime.Parse(p.reviewDate)) <= 0 && DateTime.Compare(DateTime.Parse(E_D), DateTime.Parse(p.reviewDate)) >= 0)
                             orderby p.ProductName.Count()
                             select p.ProductName);
                 Tmp = temp.Distinct().ToList();

@@ -10,7 +10,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using 스마트스토어_리뷰추출기.GraphModel;
 using 스마트스토어_리뷰추출기.Models;
-using static 스마트스토어_리뷰추출기.Models.StoreInfo;
+using 스마트스토어_리뷰추출기.Models.StoreInfo;
 
 namespace 스마트스토어_리뷰추출기.ViewModels
 {
@@ -997,7 +997,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                             data.Day.Add(r.ToString());
                         }
 
-                        data.Day.Add(values.Sum().ToString());
+                        data.Day.Add(values1.Sum().ToString());
 
                         index1 = 0;
                         values1 = new ChartValues<double>();
@@ -1013,7 +1013,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                             values1.Add(r);
                             data.Year.Add(r.ToString());
                         }
-                        data.Year.Add(values.Sum().ToString());
+                        data.Year.Add(values1.Sum().ToString());
 
 
                         if (n != 2)

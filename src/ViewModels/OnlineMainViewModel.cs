@@ -64,6 +64,20 @@ namespace 스마트스토어_리뷰추출기.ViewModels
 
         #endregion
 
+        /// <summary>
+        /// Starts with empty lists and the state that LogOut also sets.
+        /// </summary>
+        public OnlineMainViewModel(MainWindowModel mainWindowModel)
+        {
+            this.mainWindowModel = mainWindowModel;
+            URLList = new ObservableCollection<URLS>();
+            stores = new ObservableCollection<Store>();
+            Allstores = new List<ObservableCollection<Store>>();
+            PageList = new ObservableCollection<Page>();
+            Product = new Dictionary<string, int>();
+            LogOut();
+        }
+
         public bool IsInitialize { get; set; }
 
         public string Name { get { return "OnlineMainViewModel"; } }

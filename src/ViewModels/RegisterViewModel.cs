@@ -1,0 +1,19 @@
+using 스마트스토어_리뷰추출기.Models;
+
+namespace 스마트스토어_리뷰추출기.ViewModels
+{
+    public class RegisterViewModel : ObservableObject, IPageViewModel
+    {
+        private MainWindowModel mainWindowModel;
+
+        public RegisterViewModel(MainWindowModel mainWindowModel)
+        {
+            this.mainWindowModel = mainWindowModel;
+        }
+
+        public string Name
+        {
+            get { return "RegisterViewModel"; }
+        }
+    }
+}
