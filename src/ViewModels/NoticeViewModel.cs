@@ -1,4 +1,5 @@
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Windows.Input;
 using 스마트스토어_리뷰추출기.Helper;
 using 스마트스토어_리뷰추출기.Models;
@@ -182,6 +183,8 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                 && (uri.Scheme == System.Uri.UriSchemeHttp || uri.Scheme == System.Uri.UriSchemeHttps);
         }
         private System.Collections.ObjectModel.ObservableCollection<스마트스토어_리뷰추출기.Models.BoardItemData> _NoticeList = new System.Collections.ObjectModel.ObservableCollection<BoardItemData>();
+        // The notices of the last load, which the search filters.
+        private ObservableCollection<BoardItemData> _LoadedNotices = new ObservableCollection<BoardItemData>();
 
         public System.Collections.ObjectModel.ObservableCollection<스마트스토어_리뷰추출기.Models.BoardItemData> NoticeList
         {
@@ -199,8 +202,12 @@ namespace 스마트스토어_리뷰추출기.ViewModels
         #endregion
         #region 유틸리티 함수
         //공지사항 뷰조작
+        /// <summary>
+        /// Shows the loaded notices whose title contains the search text; an empty text shows all.
+        /// </summary>
         public void SearchNotice()
         {
+            NoticeList = new ObservableCollection<BoardItemData>(_LoadedNotices.Where(n => n.b_title.Contains(searchNoticeText)));
         }
 
 
@@ -217,7 +224,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                     // Replaces the collection instead of filling it. Bindings must follow the
                     // NoticeList property, not hold the old instance. A resultData of another type
                     // leaves the list null.
-                    NoticeList = rd.resultData as System.Collections.ObjectModel.ObservableCollection<BoardItemData>;
+                    NoticeList = _LoadedNotices = rd.resultData as System.Collections.ObjectModel.ObservableCollection<BoardItemData>;
                 IsLoadVisible = "Hidden";
             })
             { IsBackground = true };
