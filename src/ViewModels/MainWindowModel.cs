@@ -903,8 +903,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                     {
                         return;
                     }
-                    // Entering my page flips the menu text to logout and sets IsLogin. The tray
-                    // logout command relies on this to reach the logged-in state.
+                    // Entering my page flips the menu text to logout and sets IsLogin.
                     LoginState = " 로그아웃";
                     MyPageColor = "#3b3d4c";
                     LoginColor = "Trasparent";

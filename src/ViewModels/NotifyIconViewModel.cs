@@ -68,10 +68,10 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                 {
                     CommandAction = () =>
                     {
-                        // Not logged in goes to code 2, which sets IsLogin. Logged in goes to code
-                        // 3, which asks before logging out.
+                        // Not logged in goes to code 3, the login page. Logged in goes to code 3
+                        // too, which asks before logging out.
                         if (Module_Main.IsLogin == false)
-                            mainWindowModel.VisibleIDX = 2;
+                            mainWindowModel.VisibleIDX = 3;
                         else if (Module_Main.IsLogin == true)
                             mainWindowModel.VisibleIDX = 3;
                     }
