@@ -11,7 +11,6 @@ namespace 스마트스토어_리뷰추출기.GraphModel
         public List<string> GetItems(int Type, string S_D, string E_D, List<Store> TargetS, string URL)
         {
             List<string> Tmp = new List<string>();
-            List<Store> TmpSt = Module_Main.StroeList;
             if (Type == 0)//full
             {
                 // Both ends of the range are inclusive. S_D, E_D and every reviewDate are parsed

@@ -68,12 +68,8 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                 {
                     CommandAction = () =>
                     {
-                        // Not logged in goes to code 3, the login page. Logged in goes to code 3
-                        // too, which asks before logging out.
-                        if (Module_Main.IsLogin == false)
-                            mainWindowModel.VisibleIDX = 3;
-                        else if (Module_Main.IsLogin == true)
-                            mainWindowModel.VisibleIDX = 3;
+                        // Code 3 is the login page; when logged in, it asks before logging out.
+                        mainWindowModel.VisibleIDX = 3;
                     }
                 };
             }
