@@ -1100,6 +1100,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                 Allstores = new List<ObservableCollection<Store>>();
                 stores = new ObservableCollection<Store>();
                 Product.Clear();
+                LastPage = 1;
                 var page = new Page();
                 page.Visible1 = "Hidden";
                 page.Visible2 = "Visible";
@@ -1166,13 +1167,13 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                                 Module_Main._MainWindow.Dispatcher.Invoke(new Action(() =>
                                 {
                                     // The first page button "1" is created once per run, before
-                                    // any review is added, so Allstores[0] exists when the first
-                                    // review arrives.
+                                    // any review is added, so Allstores[0], the list on screen,
+                                    // exists when the first review arrives.
                                     if (!PageList.Any(x => x.IDX == "1"))
                                     {
                                         Page firstPage = new Page();
                                         firstPage.BackColor = "#2ca052"; firstPage.IDX = ((_cnt / 50) + 1).ToString();
-                                        Allstores.Add(new ObservableCollection<Store>());
+                                        Allstores.Add(stores);
                                         PageList.Insert(PageList.Count - 2, firstPage);
                                     }
                                 }));
@@ -1354,10 +1355,6 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                                             T_cnt = 0;
 
                                             TempStore.Add(store);
-                                            // Only reviews that fall on the first page of 50 go
-                                            // straight into the visible list; later ones reach the
-                                            // screen when the pager switches stores to their page.
-                                            if (_cnt / 50 == 0) stores.Add(store);
                                             // A new page of 50 is opened when the running count
                                             // crosses a multiple of 50, e.g. the 51st review (_cnt
                                             // 50) creates page index 1, shown as "2".
