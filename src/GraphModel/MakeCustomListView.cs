@@ -48,13 +48,16 @@ namespace 스마트스토어_리뷰추출기.GraphModel
         }
 
         /// <summary>
-        /// The ranking list of GraphMethod.MakeRanking: each period (Key) with its count (Value).
+        /// The ranked form of MakeListView's table for GraphMethod.MakeRanking: the name, then one
+        /// column per ranked period, highest first, bound to that period's place in dates.
         /// </summary>
         public GridView MakeListView1(string type, IEnumerable<string> dates, List<KeyValuePair<string, int>> ranking)
         {
+            var labels = dates.ToList();
             var grid = new GridView();
-            grid.Columns.Add(Column("기간", "Key"));
-            grid.Columns.Add(Column("리뷰수", "Value"));
+            grid.Columns.Add(Column("항목", "Name"));
+            foreach (var entry in ranking)
+                grid.Columns.Add(Column(entry.Key, type + "[" + labels.IndexOf(entry.Key) + "]"));
             return grid;
         }
 
