@@ -1,7 +1,6 @@
 using System;
 using System.Configuration;
 using System.Windows;
-using Hardcodet.Wpf.TaskbarNotification;
 using 스마트스토어_리뷰추출기.Helper;
 
 namespace 스마트스토어_리뷰추출기
@@ -24,7 +23,6 @@ namespace 스마트스토어_리뷰추출기
         private void Application_Exit(object sender, ExitEventArgs e)
         {
             Module_Main.SaveEnvironmentInfo();
-            ((TaskbarIcon)FindResource("NotifyIcon")).Dispose();
         }
     }
 }

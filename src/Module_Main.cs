@@ -127,7 +127,7 @@ namespace 스마트스토어_리뷰추출기
         }
 
         /// <summary>
-        /// Closing the main window ends the program (App.xaml closes on the main window).
+        /// Closing the main window ends the program, because it is the program's last window.
         /// </summary>
         public static void WindowClose(Window window)
         {
