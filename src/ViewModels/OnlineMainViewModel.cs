@@ -61,6 +61,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
         private Store _Sstore;
         private Dictionary<string, int> Product;
         private int LastPage;
+        private readonly object logLock = new object();
 
         #endregion
 
@@ -597,7 +598,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                 {
                     Module_Main.ShowMessageBox("", "첫번째 페이지입니다.");
                 }
-                else if (int.Parse(PageList[2].IDX) <= 1 && PageList[2].BackColor != "#2ca052")
+                else if (PageList[2].BackColor != "#2ca052")
                 {
                     int f = 0;
                     // Scanning right to left, f becomes 1 at the selected button and 2 at the
@@ -625,7 +626,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                     if (f != 2)
                     {
                         PageList[2].BackColor = "#2ca052";
-                        stores = Allstores[0];
+                        stores = Allstores[int.Parse(PageList[2].IDX) - 1];
                     }
                 }
                 else
@@ -648,8 +649,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                 {
                     Module_Main.ShowMessageBox("", "마지막 페이지입니다.");
                 }
-                else if (int.Parse(PageList[PageList.Count() - 3].IDX) >= LastPage &&
-                         PageList[PageList.Count() - 3].BackColor != "#2ca052")
+                else if (PageList[PageList.Count() - 3].BackColor != "#2ca052")
                 {
                     int f = 0;
                     // Mirror of "◀": scanning left to right, the button after the selected one
@@ -782,6 +782,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                     catch
                     {
                         Module_Main.ShowMessageBox("", "데이타 저장 실패 다시 시도");
+                        return;
                     }
                     finally
                     {
@@ -1019,9 +1020,8 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                             if (!sOutput.Contains("https://smartstore.naver.com") || !sOutput.Contains("products"))
                                 continue;
 
-                            // Duplicates are checked against the raw line before trimming, while
-                            // the stored address is trimmed.
-                            if (URLList.Any(x => x.URL == sOutput)) continue;
+                            // Duplicates are checked against the trimmed line, as it is stored.
+                            if (URLList.Any(x => x.URL == sOutput.Trim())) continue;
                             var URLS = new URLS();
                             URLS.URL = sOutput.Trim();
                             URLList.Add(URLS);
@@ -1045,6 +1045,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
             }
             catch (Exception e)
             {
+                Module_Main.ShowMessageBox("", "파일을 읽을 수 없습니다.");
             }
         }
 
@@ -1204,17 +1205,17 @@ namespace 스마트스토어_리뷰추출기.ViewModels
 
                             #region 작업 시작
 
+                            // A page without payReferenceKey cannot give a merchant number, so the
+                            // address is failed below and the next one is tried.
+                            if (string.IsNullOrEmpty(_URL) || !_URL.Contains("payReferenceKey"))
+                            {
+                                throw new InvalidDataException("상품 정보를 찾을 수 없습니다.");
+                            }
+
                             // The product number is cut from the product page text between
                             // "productNo":" and the following "salePrice" key.
                             string ImgUrl = StringExtension.strSplit(StringExtension.strSplit(_URL, "\",\"salePrice")[0], "productNo\":\"")[1];
                             ImgUrl = ImgUrl.Trim('"').Trim();
-
-                            // A page without payReferenceKey cannot give a merchant number, so the
-                            // address is skipped and the next one is tried.
-                            if (string.IsNullOrEmpty(_URL) || !_URL.Contains("payReferenceKey"))
-                            {
-                                continue;
-                            }
 
                             HtmlAgilityPack.HtmlDocument htDoc = new HtmlAgilityPack.HtmlDocument();
                             htDoc.LoadHtml(_URL);
@@ -1352,7 +1353,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                                         // consistent count.
                                         Module_Main._MainWindow.Dispatcher.Invoke(new Action(() =>
                                         {
-                                            T_cnt = 0;
+                                            T_cnt++;
 
                                             TempStore.Add(store);
                                             // A new page of 50 is opened when the running count
@@ -1435,9 +1436,15 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                             // A half-second pause separates addresses.
                             Thread.Sleep(500);
                         }
+                        catch (ThreadAbortException) { throw; }
                         catch (Exception e)
                         {
-
+                            // A failed address is logged and marked X, not completed.
+                            AddLog("[ " + _URLS.URL + " ] 작업 실패했습니다. " + e.Message);
+                            _URLS.State = "X";
+                            _URLS.Visible1 = "Visible";
+                            _URLS.Visible2 = "Hidden";
+                            continue;
                         }
 
                         Module_Main.ProductList = Product;
@@ -1511,7 +1518,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
         /// </summary>
         public void AddLog(string Text)
         {
-            lock (LogText)
+            lock (logLock)
             {
                 LogText = LogText + "[ " + System.DateTime.Now.ToString("yyyy.MM.dd HH:mm:ss") + " ] " + Text + "\r\n";
             }
