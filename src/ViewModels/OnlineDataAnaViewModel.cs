@@ -618,13 +618,13 @@ namespace 스마트스토어_리뷰추출기.ViewModels
         }
 
         /// <summary>
-        /// Rebuilds Check_Option from the checked TempList names. It returns without clearing when
-        /// the drawn URL has no data, so the previous selection stays in that case.
+        /// Rebuilds Check_Option from the checked TempList names. In option mode it returns without
+        /// clearing when the drawn URL has no data, so the previous selection stays in that case.
         /// </summary>
         private void CheckItem()
         {
             List<Temp> Tmp = TempList.Where(p => p.IsChecked).ToList();
-            if (!Module_Main.storeInfo.ContainsKey(URL)) return;
+            if (IsOption && !Module_Main.storeInfo.ContainsKey(URL)) return;
 
             Check_Option.Clear();
             if (IsOption)
@@ -903,9 +903,10 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                     var Series = new SeriesCollection();
 
                     var stores = Module_Main.StroeList;
-                    // A missing key throws here and ends the run. MakeGraph checked only SURL,
-                    // which is the same key only when n is 0.
-                    var Target = Module_Main.storeInfo[URL];
+                    // Product mode (n 2) counts only the checked products and needs no drawn URL.
+                    // Otherwise a missing key throws here and ends the run. MakeGraph checked
+                    // only SURL, which is the same key only when n is 0.
+                    var Target = n == 2 ? Check_Option : Module_Main.storeInfo[URL];
                     List<string> Items = new List<string>();
 
                     string S_D = DateTime.Parse(SDate).ToString("yyyy-MM-dd");
@@ -1022,7 +1023,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                             {
                                 Title = item,
                                 Values = values,
-                                LabelPoint = chartPoint => chartPoint.X != 0 ? string.Format(item + "({0})", chartPoint.X, chartPoint.Participation) : "",
+                                LabelPoint = chartPoint => chartPoint.X != 0 ? string.Format("{0}({1})", item, chartPoint.X) : "",
                                 DataLabels = true,
                                 FontSize = 10,
                                 Foreground = new System.Windows.Media.SolidColorBrush((System.Windows.Media.Color)(System.Windows.Media.ColorConverter.ConvertFromString("#FFFFFF"))),
@@ -1039,7 +1040,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                                 Title = item,
                                 Values = values,
                                 FontWeight = System.Windows.FontWeights.Regular,
-                                LabelPoint = chartPoint => chartPoint.X != 0 ? string.Format(item + "({0})", chartPoint.X, chartPoint.Participation) : "",
+                                LabelPoint = chartPoint => chartPoint.X != 0 ? string.Format("{0}({1})", item, chartPoint.X) : "",
                                 Fill = new System.Windows.Media.SolidColorBrush((System.Windows.Media.Color)(System.Windows.Media.ColorConverter.ConvertFromString(T_Colors[C_Index]))),
                                 DataLabels = true,
                                 FontFamily = new System.Windows.Media.FontFamily("NotoSans"),
@@ -1163,7 +1164,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                     Items = tmp.ToList();
                 }
 
-                Items = Items.Distinct();
+                Items = Items.Distinct().ToList();
                 Labels1 = Items.ToArray();
 
                 foreach (var item in Items)
@@ -1674,7 +1675,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                             {
                                 Title = item,
                                 Values = values,
-                                LabelPoint = chartPoint => chartPoint.X != 0 ? string.Format(item + "({0})", chartPoint.X, chartPoint.Participation) : "",
+                                LabelPoint = chartPoint => chartPoint.X != 0 ? string.Format("{0}({1})", item, chartPoint.X) : "",
                                 DataLabels = true,
                                 FontSize = 10,
                                 Fill = new System.Windows.Media.SolidColorBrush((System.Windows.Media.Color)(System.Windows.Media.ColorConverter.ConvertFromString(Store.ColorList[C_Index]))),
@@ -1690,7 +1691,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                             {
                                 Title = item,
                                 Values = values,
-                                LabelPoint = chartPoint => chartPoint.X != 0 ? string.Format(item + "({0})", chartPoint.X, chartPoint.Participation) : "",
+                                LabelPoint = chartPoint => chartPoint.X != 0 ? string.Format("{0}({1})", item, chartPoint.X) : "",
                                 DataLabels = true,
                                 Fill = new System.Windows.Media.SolidColorBrush((System.Windows.Media.Color)(System.Windows.Media.ColorConverter.ConvertFromString(Store.ColorList[C_Index]))),
                                 FontSize = 10,
@@ -1762,7 +1763,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                         {
                             Title = _N.Key,
                             Values = new ChartValues<ObservableValue> { new ObservableValue(_N.Value) },
-                            LabelPoint = chartPoint => string.Format(_N.Key + "({0})", chartPoint.Y, chartPoint.Participation, _N),
+                            LabelPoint = chartPoint => string.Format("{0}({1})", _N.Key, chartPoint.Y),
                             Fill = new System.Windows.Media.SolidColorBrush((System.Windows.Media.Color)(System.Windows.Media.ColorConverter.ConvertFromString(Store.ColorList[C_Index++]))),
                             DataLabels = true,
                             FontWeight = System.Windows.FontWeights.Regular,
@@ -1814,7 +1815,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
 
                     // "hh" is the 12-hour clock, so the time in the file name carries no AM/PM
                     // marker.
-                    string csvfileName = " [ N사스토어리뷰추출기" + CDate + VProductName + "_" + DateTime.Now.ToString("yyyyMMddhhmmss") + " ] 갯수현황.csv";
+                    string csvfileName = " [ N사스토어리뷰추출기" + CDate + string.Join("_", VProductName.Split(Path.GetInvalidFileNameChars())) + "_" + DateTime.Now.ToString("yyyyMMddhhmmss") + " ] 갯수현황.csv";
                     string tmp = "";
 
                     FileStream fileStream = new FileStream(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory), csvfileName), FileMode.Create, FileAccess.Write);
@@ -1872,6 +1873,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                     catch
                     {
                         Module_Main.ShowMessageBox("", "데이타 저장 실패 다시 시도");
+                        return;
                     }
                     finally
                     {
@@ -1913,7 +1915,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
 
                     string csvfileName = string.Empty;
                     if (IsOption)
-                        csvfileName = "[ N사스토어리뷰추출기_" + VProductName + "_" + DateTime.Now.ToString("yyyyMMddhhmmss") + " ] " + tmp1 + ".csv";
+                        csvfileName = "[ N사스토어리뷰추출기_" + string.Join("_", VProductName.Split(Path.GetInvalidFileNameChars())) + "_" + DateTime.Now.ToString("yyyyMMddhhmmss") + " ] " + tmp1 + ".csv";
                     else
                         csvfileName = "[ N사스토어리뷰추출기_" + DateTime.Now.ToString("yyyyMMddhhmmss") + " ] " + tmp1 + ".csv";
 
@@ -1995,6 +1997,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                     catch
                     {
                         Module_Main.ShowMessageBox("", "데이타 저장 실패 다시 시도");
+                        return;
                     }
                     finally
                     {
