@@ -164,8 +164,8 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                         // space reaches UpdateModule.exe as more than one argument.
                         string parameter = string.Format("{0} {1} {2} {3}", ApiHelper.Method, ApiHelper.Host, Module_Main.ProductName, ApiHelper.UpdatePath);
                         // UpdateModule.exe must sit in the application's startup folder. If
-                        // Process.Start throws, the shutdown below is skipped and the app keeps
-                        // running.
+                        // Process.Start throws, the shutdown below is skipped, the user is told
+                        // and the app keeps running.
                         System.Diagnostics.Process.Start(System.Windows.Forms.Application.StartupPath + @"\UpdateModule.exe", parameter);
                         Module_Main._MainWindow.Dispatcher.Invoke(() =>
                         {
@@ -174,7 +174,10 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                     }
                     catch (Exception e2)
                     {
-
+                        Module_Main._MainWindow.Dispatcher.Invoke(() =>
+                        {
+                            Module_Main.ShowMessageBox("업데이트 알림", "업데이트 프로그램을 실행하지 못했습니다.");
+                        });
                     }
                 }
             }

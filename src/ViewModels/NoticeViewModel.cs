@@ -252,11 +252,10 @@ namespace 스마트스토어_리뷰추출기.ViewModels
             if (mainWindow.WindowState == System.Windows.WindowState.Maximized)
             {
                 string nHeight = (mainWindow.ActualWidth - 168).ToString();
-                // The width is the window width less 168. The scale starts from the current column
-                // widths, not the 150/400 defaults. At width 1200, 150 becomes 172, and a second
-                // call while maximized gives about 197.2.
-                RegW = HitsW = GoW = CalcWidth(RegW, nHeight);
-                NameW = CalcWidth(NameW, nHeight);
+                // The width is the window width less 168. The scale starts from the 150/400
+                // defaults, so at width 1200, 150 becomes 172 however often this runs.
+                RegW = HitsW = GoW = CalcWidth("150", nHeight);
+                NameW = CalcWidth("400", nHeight);
             }
             else
             {
