@@ -34,7 +34,7 @@ namespace 스마트스토어_리뷰추출기
 
         private void Window_StateChanged(object sender, System.EventArgs e)
         {
-            model.NoticeViewModel.WindowMaximMize(this);
+            model.NoticeViewModel.WindowMaximize(this);
         }
     }
 }

@@ -23,7 +23,7 @@ namespace 스마트스토어_리뷰추출기
         public static Window _SubWindow;
         public static Window _ExtendWindow;
 
-        public static List<Store> StroeList = new List<Store>();
+        public static List<Store> StoreList = new List<Store>();
         public static Dictionary<string, List<Store>> storeInfo = new Dictionary<string, List<Store>>();
         public static List<string> URLLIST = new List<string>();
         public static Dictionary<string, int> ProductList = new Dictionary<string, int>();
@@ -134,7 +134,7 @@ namespace 스마트스토어_리뷰추출기
             window.Close();
         }
 
-        public static void WindowMiniMize(Window window)
+        public static void WindowMinimize(Window window)
         {
             window.WindowState = WindowState.Minimized;
         }

@@ -52,8 +52,8 @@ namespace 스마트스토어_리뷰추출기.Tests
         public void ProductComparisonListsOnlyTheCheckedProducts()
         {
             var checkedProduct = Review(UrlA, "P", "red", "2024-01-05");
-            Module_Main.StroeList.Clear();
-            Module_Main.StroeList.AddRange(new[] { checkedProduct, Review(UrlB, "Q", "blue", "2024-01-05") });
+            Module_Main.StoreList.Clear();
+            Module_Main.StoreList.AddRange(new[] { checkedProduct, Review(UrlB, "Q", "blue", "2024-01-05") });
 
             Assert.Equal(new[] { "P" }, graph.GetItems(2, "2024-01-01", "2024-01-31", new List<Store> { checkedProduct }, ""));
         }

@@ -48,7 +48,7 @@ namespace 스마트스토어_리뷰추출기.GraphModel
         public IEnumerable<string> GetMonths(int Type, string S_D, string E_D,List<Store> TargetS, string URL, List<string> Tmp)
         {
             IEnumerable<string> temp = null;
-            List<Store> TmpSt = Module_Main.StroeList;
+            List<Store> TmpSt = Module_Main.StoreList;
             // Types other than 2 match on OptionName. Type 2 matches on ProductName, so Tmp must
             // hold names of the same kind.
             if (Type != 2)
@@ -71,7 +71,7 @@ namespace 스마트스토어_리뷰추출기.GraphModel
         public IEnumerable<string> GetYears(int Type, string S_D, string E_D,List<Store> TargetS, string URL, List<string> Tmp)
         {
             IEnumerable<string> temp = null;
-            List<Store> TmpSt = Module_Main.StroeList;
+            List<Store> TmpSt = Module_Main.StoreList;
             if (Type != 2)
             {
                 temp = (from p in TargetS.Where(p => Tmp.Any(x => x == p.OptionName) && DateTime.Compare(DateTime.Parse(S_D), DateTime.Parse(p.reviewDate)) <= 0 && DateTime.Compare(DateTime.Parse(E_D), DateTime.Parse(p.reviewDate)) >= 0)
@@ -90,7 +90,7 @@ namespace 스마트스토어_리뷰추출기.GraphModel
         public IEnumerable<string> GetDays(int Type, string S_D, string E_D,List<Store> TargetS, string URL, List<string> Tmp)
         {
             IEnumerable<string> temp = null;
-            List<Store> TmpSt = Module_Main.StroeList;
+            List<Store> TmpSt = Module_Main.StoreList;
             if (Type != 2)
             {
                 temp = (from p in TargetS.Where(p => Tmp.Any(x => x == p.OptionName) && DateTime.Compare(DateTime.Parse(S_D), DateTime.Parse(p.reviewDate)) <= 0 && DateTime.Compare(DateTime.Parse(E_D), DateTime.Parse(p.reviewDate)) >= 0)

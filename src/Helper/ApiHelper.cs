@@ -633,7 +633,7 @@ namespace 스마트스토어_리뷰추출기.Helper
     }
 
 
-    class ColumnHeaderHepler
+    class ColumnHeaderHelper
     {
     }
 }

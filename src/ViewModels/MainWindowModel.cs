@@ -318,7 +318,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
             {
                 if (_WindowMinimizeCommand == null)
                 {
-                    _WindowMinimizeCommand = new RelayCommand(param => Module_Main.WindowMiniMize(Module_Main._MainWindow));
+                    _WindowMinimizeCommand = new RelayCommand(param => Module_Main.WindowMinimize(Module_Main._MainWindow));
                 }
                 return _WindowMinimizeCommand;
             }
@@ -331,7 +331,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
             {
                 if (_WindowRestoreCommand == null)
                 {
-                    _WindowRestoreCommand = new RelayCommand(param => WindowResotre());
+                    _WindowRestoreCommand = new RelayCommand(param => WindowRestore());
                 }
                 return _WindowRestoreCommand;
             }
@@ -390,7 +390,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
 
         #region 상태속성
         /// <summary>
-        /// "Normal" or "Max", kept in step with the window by WindowResotre. The constructor starts
+        /// "Normal" or "Max", kept in step with the window by WindowRestore. The constructor starts
         /// it at "Normal".
         /// </summary>
         public string WinState
@@ -725,7 +725,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
 
 		/// <summary>
 		/// Outside the maximized state the margin goes back to 0. When maximized it keeps the "6"
-		/// set by WindowResotre. Both child pages are then resized.
+		/// set by WindowRestore. Both child pages are then resized.
 		/// </summary>
 		private void ChangeSize()
         {
@@ -764,7 +764,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
         /// Only the Normal state goes to Maximized. Minimized and Maximized both go to Normal. The
         /// margin is "6" while maximized and "0" otherwise.
         /// </summary>
-        public void WindowResotre()
+        public void WindowRestore()
         {
             if (Module_Main._MainWindow.WindowState == WindowState.Normal)
             {
@@ -925,7 +925,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                     LoginVisible1 = "Hidden";
                     Module_Main.IsLogin = true;
                     CurrentPageViewModel = PageViewModels[2];
-                    OnlineDefaultViewModel.Intialize();
+                    OnlineDefaultViewModel.Initialize();
                 }
                 else if (_VisibleIDX == 3)
                 {
@@ -967,7 +967,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                     LoginVisible = "Hidden";
                     Module_Main.IsLogin = false;
                     CurrentPageViewModel = PageViewModels[3];
-                    OnlineLoginViewModel.Intialize();
+                    OnlineLoginViewModel.Initialize();
                 }
                 else if (_VisibleIDX == 4)
                 {

@@ -246,7 +246,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
             return strRes;
         }
 
-        public void WindowMaximMize(System.Windows.Window mainWindow)
+        public void WindowMaximize(System.Windows.Window mainWindow)
         {
 
             if (mainWindow.WindowState == System.Windows.WindowState.Maximized)

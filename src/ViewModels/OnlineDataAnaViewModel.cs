@@ -181,7 +181,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
         public ICommand ProductCommand { get { if (_ProductCommand == null) { _ProductCommand = new RelayCommand(param => ProductCheck()); } return _ProductCommand; } }
         public ICommand OptionCommand { get { if (_OptionCommand == null) { _OptionCommand = new RelayCommand(param => OptionCheck()); } return _OptionCommand; } }
         public ICommand ResetCommand { get { if (_ResetCommand == null) { _ResetCommand = new RelayCommand(param => Reset()); } return _ResetCommand; } }
-        public ICommand ChangeURLCommand { get { if (_ChangeURLCommand == null) { _ChangeURLCommand = new RelayCommand(param => ChangURL()); } return _ChangeURLCommand; } }
+        public ICommand ChangeURLCommand { get { if (_ChangeURLCommand == null) { _ChangeURLCommand = new RelayCommand(param => ChangeURL()); } return _ChangeURLCommand; } }
         public ICommand AllchkCommand { get { if (_AllchkCommand == null) { _AllchkCommand = new RelayCommand(param => CheckOption(0)); } return _AllchkCommand; } }
         public ICommand ZoomOutCommand { get { if (_ZoomOutCommand == null) { _ZoomOutCommand = new RelayCommand(param => Zoom(1)); } return _ZoomOutCommand; } }
         public ICommand ZoomInCommand { get { if (_ZoomInCommand == null) { _ZoomInCommand = new RelayCommand(param => Zoom()); } return _ZoomInCommand; } }
@@ -485,7 +485,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
         /// Called when the selected URL changes. CheckOption(0) drops all checks first, so a
         /// selection from the old product is never reused.
         /// </summary>
-        private void ChangURL()
+        private void ChangeURL()
         {
             CheckOption(0);
             if (!IsProduct)
@@ -700,7 +700,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                 BorderColor = "#292a32";
 
                 // Option names come from the drawn URL (URL), not from SURL.
-                var Options = from p in Module_Main.StroeList
+                var Options = from p in Module_Main.StoreList
                               where p.URL == URL
                               select p.OptionName;
                 Options = Options.Distinct();
@@ -711,7 +711,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                     Temp temp = new Temp();
                     temp.IsChecked = false;
                     temp.Name = item;
-                    temp.Count = Module_Main.StroeList.Where(x => x.URL == URL && item == x.OptionName).Count().ToString();
+                    temp.Count = Module_Main.StoreList.Where(x => x.URL == URL && item == x.OptionName).Count().ToString();
                     TempList.Add(temp);
                 }
 
@@ -751,7 +751,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
             {
                 TempList.Clear();
 
-                var Options = from p in Module_Main.StroeList
+                var Options = from p in Module_Main.StoreList
                               where p.URL == SURL
                               select p.OptionName;
 
@@ -764,8 +764,8 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                     temp.Name = item;
                     // A name that occurs only under SURL gets a count of 0 here when URL points at
                     // another product.
-                    if (n == 0) temp.Count = Module_Main.StroeList.Where(x => x.URL == URL && item == x.OptionName).Count().ToString();
-                    else temp.Count = Module_Main.StroeList.Where(x => x.URL == SURL && item == x.OptionName).Count().ToString();
+                    if (n == 0) temp.Count = Module_Main.StoreList.Where(x => x.URL == URL && item == x.OptionName).Count().ToString();
+                    else temp.Count = Module_Main.StoreList.Where(x => x.URL == SURL && item == x.OptionName).Count().ToString();
                     TempList.Add(temp);
                 }
 
@@ -902,7 +902,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                     _N = n;
                     var Series = new SeriesCollection();
 
-                    var stores = Module_Main.StroeList;
+                    var stores = Module_Main.StoreList;
                     // Product mode (n 2) counts only the checked products and needs no drawn URL.
                     // Otherwise a missing key throws here and ends the run. MakeGraph checked
                     // only SURL, which is the same key only when n is 0.
@@ -1129,7 +1129,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                 SeriesCollection S = new SeriesCollection();
                 int cnt = 0;
 
-                var stores = Module_Main.StroeList;
+                var stores = Module_Main.StoreList;
                 var Products = Module_Main.ProductList;
                 var Target = new List<Store>();
 
@@ -1186,7 +1186,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                         else
                         {
                             // In product mode a slice counts every review of that product in
-                            // StroeList, whatever the date.
+                            // StoreList, whatever the date.
                             var productCount = (from p in stores
                                                 where item == p.ProductName
                                                 select p.ProductName).Count();
@@ -1436,7 +1436,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                         {
                             // In product mode the candidate periods come from every stored review
                             // of the checked products, but the counts use Check_Option.
-                            Items = (from p in Module_Main.StroeList
+                            Items = (from p in Module_Main.StoreList
                                      where Tmp.Any(x => x == p.ProductName) && DateTime.Compare(DateTime.Parse(S_D), DateTime.Parse(p.reviewDate)) <= 0 && DateTime.Compare(DateTime.Parse(E_D), DateTime.Parse(p.reviewDate)) >= 0
                                      orderby p.reviewDateMonth descending
                                      select p.reviewDateMonth).ToList();
@@ -1485,7 +1485,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
 
                         if (SelDate == "일")
                         {
-                            Items = (from p in Module_Main.StroeList
+                            Items = (from p in Module_Main.StoreList
                                      where Tmp.Any(x => x == p.ProductName) && DateTime.Compare(DateTime.Parse(S_D), DateTime.Parse(p.reviewDate)) <= 0 && DateTime.Compare(DateTime.Parse(E_D), DateTime.Parse(p.reviewDate)) >= 0
                                      orderby p.reviewDate descending
                                      select p.reviewDate).ToList();
@@ -1534,7 +1534,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
 
                         if (SelDate == "년")
                         {
-                            Items = (from p in Module_Main.StroeList
+                            Items = (from p in Module_Main.StoreList
                                      where Tmp.Any(x => x == p.ProductName) && DateTime.Compare(DateTime.Parse(S_D), DateTime.Parse(p.reviewDate)) <= 0 && DateTime.Compare(DateTime.Parse(E_D), DateTime.Parse(p.reviewDate)) >= 0
                                      orderby p.reviewDateYear descending
                                      select p.reviewDateYear).ToList();

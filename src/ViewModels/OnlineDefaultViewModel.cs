@@ -92,7 +92,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
     #endregion
 
 
-    public void Intialize()
+    public void Initialize()
     {
       
     }

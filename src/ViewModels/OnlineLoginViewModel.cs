@@ -248,7 +248,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
       IsLoadVisible = false;
     }
 
-    public void Intialize()
+    public void Initialize()
     {
       if (Module_Main.EnvironmentInfo.AutoLogin)
       {

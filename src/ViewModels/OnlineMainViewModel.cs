@@ -22,7 +22,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
 
         #region
 
-        #region delaclare
+        #region declare
         private MainWindowModel mainWindowModel;
 
         public Thread LoadWorker;
@@ -217,7 +217,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
             {
                 if (_ChangeCommand == null)
                 {
-                    _ChangeCommand = new RelayCommand(p => ChagePage(p));
+                    _ChangeCommand = new RelayCommand(p => ChangePage(p));
                 }
                 return _ChangeCommand;
             }
@@ -442,7 +442,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
         /// Handles a click on a pager button; the list is laid out as "◀◀", "◀", up to five number
         /// buttons, "▶", "▶▶", and the green colour marks the current page.
         /// </summary>
-        void ChagePage(object p)
+        void ChangePage(object p)
         {
             if (p == null) return;
             Page d = p as Page;
@@ -716,9 +716,9 @@ namespace 스마트스토어_리뷰추출기.ViewModels
             SDate = date.ToString("yyyy-MM-dd");
             if (PageList != null) PageList.Clear();
             if (Module_Main.ProductList != null) Module_Main.ProductList.Clear();
-            if (Module_Main.StroeList != null)
+            if (Module_Main.StoreList != null)
             {
-                Module_Main.StroeList.Clear();
+                Module_Main.StoreList.Clear();
             }
 
             CheckedAll = WCheckedAll = false;
@@ -1089,7 +1089,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
             // to reset them.
             TempStore.Clear();
 
-            Module_Main.StroeList.Clear();
+            Module_Main.StoreList.Clear();
             Module_Main.storeInfo.Clear();
 
             #region 새로 담을 거
@@ -1400,7 +1400,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                                             Allstores[_cnt / 50].Add(store);
                                             _cnt++;
                                         }));
-                                        Module_Main.StroeList.Add(store);
+                                        Module_Main.StoreList.Add(store);
                                         Module_Main.ProductList = Product;
                                         TempList.Add(store);
                                     }
@@ -1484,7 +1484,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
         }
 
         /// <summary>
-        /// Replaces the shown list with a copy of Module_Main.StroeList, swapped in on the UI
+        /// Replaces the shown list with a copy of Module_Main.StoreList, swapped in on the UI
         /// thread.
         /// </summary>
         public void LoadManageSites()
@@ -1493,7 +1493,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
             {
                 stores.Clear();
             }));
-            var List1 = Module_Main.StroeList;
+            var List1 = Module_Main.StoreList;
 
             ObservableCollection<Store> _Temp =
                         new ObservableCollection<Store>();
