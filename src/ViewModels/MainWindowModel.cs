@@ -513,7 +513,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                 RaisePropertyChanged("DataImgSource");
             }
         }
-        private string _ExeBColor = "Tranparent";
+        private string _ExeBColor = "Transparent";
         public string ExeBColor
         {
             get
@@ -527,7 +527,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
             }
         }
 
-        private string _AnaBColor = "Tranparent";
+        private string _AnaBColor = "Transparent";
         public string AnaBColor
         {
             get
@@ -541,7 +541,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
             }
         }
 
-        private string _MyPageColor = "Tranparent";
+        private string _MyPageColor = "Transparent";
         public string MyPageColor
         {
             get
@@ -555,7 +555,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
             }
         }
 
-        private string _LoginColor = "Tranparent";
+        private string _LoginColor = "Transparent";
         public string LoginColor
         {
             get
@@ -569,7 +569,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
             }
         }
 
-        private string _LogOutColor = "Tranparent";
+        private string _LogOutColor = "Transparent";
         public string LogOutColor
         {
             get
@@ -856,13 +856,13 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                         return;
                     }
                     Title = "데이터 추출";
-                    MyPageColor = "Trasparent";
-                    LoginColor = "Trasparent";
-                    LogOutColor = "Trasparent";
+                    MyPageColor = "Transparent";
+                    LoginColor = "Transparent";
+                    LogOutColor = "Transparent";
                     ExeTabGradient1 = "#3b3d4c";
                     ExeTabGradient = "#4A6D58";
-                    AnaTabGradient1 = "Trasparent";
-                    AnaTabGradient = "Trasparent";
+                    AnaTabGradient1 = "Transparent";
+                    AnaTabGradient = "Transparent";
                     AnaBColor = "Transparent";
                     ExeBColor = "#3D694D";
                     ExeFontColor = "White";
@@ -882,13 +882,13 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                         return;
                     }
                     Title = "데이터 분석";
-                    MyPageColor  = "Trasparent";
-                    LoginColor = "Trasparent";
-                    LogOutColor = "Trasparent";
+                    MyPageColor  = "Transparent";
+                    LoginColor = "Transparent";
+                    LogOutColor = "Transparent";
                     AnaTabGradient1 = "#3b3d4c";
                     AnaTabGradient = "#4A6D58";
-                    ExeTabGradient1 = "Trasparent";
-                    ExeTabGradient = "Trasparent";
+                    ExeTabGradient1 = "Transparent";
+                    ExeTabGradient = "Transparent";
                     ExeBColor = "Transparent";
                     AnaBColor = "#3D694D";
                     AnaFontColor = "White";
@@ -909,12 +909,12 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                     // Entering my page flips the menu text to logout and sets IsLogin.
                     LoginState = " 로그아웃";
                     MyPageColor = "#3b3d4c";
-                    LoginColor = "Trasparent";
-                    LogOutColor = "Trasparent";
-                    AnaTabGradient1 = "Trasparent";
-                    AnaTabGradient = "Trasparent";
-                    ExeTabGradient1 = "Trasparent";
-                    ExeTabGradient = "Trasparent";
+                    LoginColor = "Transparent";
+                    LogOutColor = "Transparent";
+                    AnaTabGradient1 = "Transparent";
+                    AnaTabGradient = "Transparent";
+                    ExeTabGradient1 = "Transparent";
+                    ExeTabGradient = "Transparent";
                     ExeBColor = "Transparent";
                     AnaBColor = "Transparent";
                     AnaFontColor = "#676767";
@@ -950,13 +950,13 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                     OnlineDataAnaViewModel.LogOut();
                     Title = "로그인";
                     LoginState = " 로그인";
-                    MyPageColor = "Trasparent";
-                    LoginColor = "Trasparent";
+                    MyPageColor = "Transparent";
+                    LoginColor = "Transparent";
                     LogOutColor = "#3b3d4c";
-                    AnaTabGradient1 = "Trasparent";
-                    AnaTabGradient = "Trasparent";
-                    ExeTabGradient1 = "Trasparent";
-                    ExeTabGradient = "Trasparent";
+                    AnaTabGradient1 = "Transparent";
+                    AnaTabGradient = "Transparent";
+                    ExeTabGradient1 = "Transparent";
+                    ExeTabGradient = "Transparent";
                     ExeBColor = "Transparent";
                     AnaBColor = "Transparent";
                     AnaFontColor = "#676767";
@@ -975,14 +975,14 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                     {
                         return;
                     }
-                    MyPageColor = "Trasparent";
+                    MyPageColor = "Transparent";
                     LoginColor = "#3b3d4c";
-                    LogOutColor = "Trasparent";
+                    LogOutColor = "Transparent";
                     Title = "공지사항";
-                    AnaTabGradient1 = "Trasparent";
-                    AnaTabGradient = "Trasparent";
-                    ExeTabGradient1 = "Trasparent";
-                    ExeTabGradient = "Trasparent";
+                    AnaTabGradient1 = "Transparent";
+                    AnaTabGradient = "Transparent";
+                    ExeTabGradient1 = "Transparent";
+                    ExeTabGradient = "Transparent";
                     ExeBColor = "Transparent";
                     AnaBColor = "Transparent";
                     AnaFontColor = "#676767";
@@ -998,14 +998,14 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                     {
                         return;
                     }
-                    MyPageColor = "Trasparent";
-                    LoginColor = "Trasparent";
-                    LogOutColor = "Trasparent";
+                    MyPageColor = "Transparent";
+                    LoginColor = "Transparent";
+                    LogOutColor = "Transparent";
                     Title = "아이디/비밀번호찾기";
-                    AnaTabGradient1 = "Trasparent";
-                    AnaTabGradient = "Trasparent";
-                    ExeTabGradient1 = "Trasparent";
-                    ExeTabGradient = "Trasparent";
+                    AnaTabGradient1 = "Transparent";
+                    AnaTabGradient = "Transparent";
+                    ExeTabGradient1 = "Transparent";
+                    ExeTabGradient = "Transparent";
                     ExeBColor = "Transparent";
                     AnaBColor = "Transparent";
                     AnaFontColor = "#676767";
@@ -1020,14 +1020,14 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                     {
                         return;
                     }
-                    MyPageColor = "Trasparent";
-                    LoginColor = "Trasparent";
-                    LogOutColor = "Trasparent";
+                    MyPageColor = "Transparent";
+                    LoginColor = "Transparent";
+                    LogOutColor = "Transparent";
                     Title = "회원가입";
-                    AnaTabGradient1 = "Trasparent";
-                    AnaTabGradient = "Trasparent";
-                    ExeTabGradient1 = "Trasparent";
-                    ExeTabGradient = "Trasparent";
+                    AnaTabGradient1 = "Transparent";
+                    AnaTabGradient = "Transparent";
+                    ExeTabGradient1 = "Transparent";
+                    ExeTabGradient = "Transparent";
                     ExeBColor = "Transparent";
                     AnaBColor = "Transparent";
                     AnaFontColor = "#676767";

@@ -490,7 +490,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                         else
                         {
                             if (i > 5) break;
-                            page.BackColor = "Trasparent";
+                            page.BackColor = "Transparent";
                         }
 
                         page.IDX = i.ToString();
@@ -562,7 +562,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                         else
                         {
                             if (i < 1) continue;
-                            page.BackColor = "Trasparent";
+                            page.BackColor = "Transparent";
                         }
 
                         page.IDX = i.ToString();
@@ -1375,7 +1375,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                                                     {
                                                         // Index Count - 3 is the last number button, because
                                                         // the list always ends with the "▶" and "▶▶" arrows.
-                                                        PageList[PageList.Count - 3].BackColor = "TranParent";
+                                                        PageList[PageList.Count - 3].BackColor = "Transparent";
                                                         PageList.Insert(PageList.Count - 2, newPage);
                                                         stores = Allstores[Allstores.Count - 1];
                                                     }));
@@ -1384,7 +1384,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                                                 {
                                                     Module_Main._MainWindow.Dispatcher.Invoke(new Action(() =>
                                                     {
-                                                        PageList[PageList.Count - 3].BackColor = "TranParent";
+                                                        PageList[PageList.Count - 3].BackColor = "Transparent";
                                                         PageList.RemoveAt(2);
                                                         PageList.Insert(PageList.Count - 2, newPage);
                                                         stores = Allstores[Allstores.Count - 1];
