@@ -251,11 +251,11 @@ namespace 스마트스토어_리뷰추출기.ViewModels
 
             if (mainWindow.WindowState == System.Windows.WindowState.Maximized)
             {
-                string nHeight = (mainWindow.ActualWidth - 168).ToString();
+                string nWidth = (mainWindow.ActualWidth - 168).ToString();
                 // The width is the window width less 168. The scale starts from the 150/400
                 // defaults, so at width 1200, 150 becomes 172 however often this runs.
-                RegW = HitsW = GoW = CalcWidth("150", nHeight);
-                NameW = CalcWidth("400", nHeight);
+                RegW = HitsW = GoW = CalcWidth("150", nWidth);
+                NameW = CalcWidth("400", nWidth);
             }
             else
             {

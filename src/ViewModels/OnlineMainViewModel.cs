@@ -428,14 +428,14 @@ namespace 스마트스토어_리뷰추출기.ViewModels
         /// </summary>
         public void ChangeSize(System.Windows.Window w)
         {
-            var hee = w.ActualWidth * 0.45;
-            ProHeader = (hee * 0.26).ToString();
-            OpHeader = (hee * 0.26).ToString();
-            IDHeader = (hee * 0.16).ToString();
-            StarHeader = (hee * 0.1).ToString();
-            ScHeader = (hee * 0.16).ToString();
-            CoHeader = (hee * 0.3).ToString();
-            DateHeader = (hee * 0.3).ToString();
+            var listWidth = w.ActualWidth * 0.45;
+            ProHeader = (listWidth * 0.26).ToString();
+            OpHeader = (listWidth * 0.26).ToString();
+            IDHeader = (listWidth * 0.16).ToString();
+            StarHeader = (listWidth * 0.1).ToString();
+            ScHeader = (listWidth * 0.16).ToString();
+            CoHeader = (listWidth * 0.3).ToString();
+            DateHeader = (listWidth * 0.3).ToString();
         }
 
         /// <summary>
@@ -1001,18 +1001,18 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                     var encoding = Encoding.UTF8;
                     FileStream f = new FileStream(dialog.FileName, FileMode.Open, FileAccess.Read);
                     StreamReader o = new StreamReader(f, encoding);
-                    var fileName = "";
-                    List<string> fileLists = new List<string>();
-                    while (fileName != null)
+                    var line = "";
+                    List<string> lines = new List<string>();
+                    while (line != null)
                     {
-                        fileName = o.ReadLine();
-                        if (fileName != null) fileLists.Add(fileName);
+                        line = o.ReadLine();
+                        if (line != null) lines.Add(line);
                     }
 
                     o.Close();
 
 
-                    foreach (string sOutput in fileLists)
+                    foreach (string sOutput in lines)
                     {
                         try
                         {
@@ -1179,7 +1179,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                                     }
                                 }));
                             }
-                            string _URL;
+                            string productPage;
 
                             var url = _URLS.URL;
                             if (!url.Contains("products"))
@@ -1200,36 +1200,36 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                             HtmlAgilityPack.HtmlDocument TempDoc = new HtmlAgilityPack.HtmlDocument();
                             TempDoc.LoadHtml(Temp_HTML);
 
-                            _URL = WebController.GET2(_URLS.URL, ref cookiesContainer);
+                            productPage = WebController.GET2(_URLS.URL, ref cookiesContainer);
                             string merchantNo = string.Empty;
 
                             #region 작업 시작
 
                             // A page without payReferenceKey cannot give a merchant number, so the
                             // address is failed below and the next one is tried.
-                            if (string.IsNullOrEmpty(_URL) || !_URL.Contains("payReferenceKey"))
+                            if (string.IsNullOrEmpty(productPage) || !productPage.Contains("payReferenceKey"))
                             {
                                 throw new InvalidDataException("상품 정보를 찾을 수 없습니다.");
                             }
 
                             // The product number is cut from the product page text between
                             // "productNo":" and the following "salePrice" key.
-                            string ImgUrl = StringExtension.strSplit(StringExtension.strSplit(_URL, "\",\"salePrice")[0], "productNo\":\"")[1];
-                            ImgUrl = ImgUrl.Trim('"').Trim();
+                            string productNo = StringExtension.strSplit(StringExtension.strSplit(productPage, "\",\"salePrice")[0], "productNo\":\"")[1];
+                            productNo = productNo.Trim('"').Trim();
 
                             HtmlAgilityPack.HtmlDocument htDoc = new HtmlAgilityPack.HtmlDocument();
-                            htDoc.LoadHtml(_URL);
+                            htDoc.LoadHtml(productPage);
                             var sProductName = htDoc.DocumentNode.SelectSingleNode("//title").InnerText.Split(':')[0].Trim();
 
                             // The merchant number is the value after "payReferenceKey": up to the
                             // next comma, with quotes removed.
-                            merchantNo = StringExtension.strSplit(_URL, "payReferenceKey\":")[1].Split(',')[0];
+                            merchantNo = StringExtension.strSplit(productPage, "payReferenceKey\":")[1].Split(',')[0];
                             merchantNo = merchantNo.Trim('"').Trim();
 
 
                             var page_cnt = 1;
                             var tc = 0;
-                            var Tpage = "";
+                            var totalReviews = "";
                             var nCnt = 0;
                             List<string> overlap = new List<string>();
 
@@ -1244,7 +1244,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                                 // Reviews are requested 20 per page, newest first, so the walk can
                                 // stop at the first review older than the start date.
                                 var inStr = "{\"page\":" + page_cnt + ",\"pageSize\":20,\"merchantNo\":\"" +
-                                            merchantNo + "\",\"originProductNo\":\"" + ImgUrl +
+                                            merchantNo + "\",\"originProductNo\":\"" + productNo +
                                             "\",\"sortType\":\"REVIEW_CREATE_DATE_DESC\"}";
                                 html = WebController.POST3(inStr, urlStr);
 
@@ -1262,12 +1262,12 @@ namespace 스마트스토어_리뷰추출기.ViewModels
 
                                 var data = JObject.Parse(html);
 
-                                #region T_cnt
+                                #region totalElements
 
                                 // The total is read only from the first response and capped at
                                 // 20000 before being added to tc.
-                                if (page_cnt == 1) Tpage = data["totalElements"].ToString();
-                                if (int.Parse(Tpage) >= 20000) Tpage = "20000";
+                                if (page_cnt == 1) totalReviews = data["totalElements"].ToString();
+                                if (int.Parse(totalReviews) >= 20000) totalReviews = "20000";
 
                                 #endregion
 
@@ -1428,7 +1428,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                                 if (data["totalPages"].ToString() == page_cnt++.ToString()) break;
                                 if (bre == 1) break;
                             }
-                            tc += int.Parse(Tpage);
+                            tc += int.Parse(totalReviews);
                             nCnt++;
 
                         #endregion
@@ -1539,10 +1539,10 @@ namespace 스마트스토어_리뷰추출기.ViewModels
             {
                 Module_Main.ShowMessageBox("", "바탕화면에 로그가 저장되었습니다.");
 
-                var fileName_Folder = "[ N사스토어리뷰추출기_" + DateTime.Now.ToString("yyyyMMddhhmm") + " ] 로그내역.txt";
+                var fileName = "[ N사스토어리뷰추출기_" + DateTime.Now.ToString("yyyyMMddhhmm") + " ] 로그내역.txt";
 
-                var filename = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory), fileName_Folder);
-                StreamWriter se = System.IO.File.AppendText(filename);
+                var filePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory), fileName);
+                StreamWriter se = System.IO.File.AppendText(filePath);
                 se.WriteLine(LogText);
                 se.Close();
             }
