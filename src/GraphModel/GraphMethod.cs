@@ -25,7 +25,7 @@ namespace 스마트스토어_리뷰추출기.GraphModel
                 // Only the first three names are kept for the full chart. Fewer than three are
                 // returned as they are.
                 if (Tmp.Count >= 3)
-                    Tmp = Tmp.ToList().GetRange(0, 3);
+                    Tmp = Tmp.GetRange(0, 3);
             }
             // URL is used only in this branch, to limit the rows to one product page.
             if (Type == 1)
@@ -128,9 +128,7 @@ namespace 스마트스토어_리뷰추출기.GraphModel
             // order. For example, {a:3, b:5, c:3} gives b 5, c 3, a 3.
             var Temp = tmp.OrderBy(x => x.Value).Reverse().ToList();
             MakeCustomListView mix = new MakeCustomListView();
-            var Temp1 = mix.MakeListView1(Type, Dates, Temp);
-
-            return Temp1;
+            return mix.MakeListView1(Type, Dates, Temp);
         }
     }
 }

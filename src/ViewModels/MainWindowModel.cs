@@ -102,7 +102,6 @@ namespace 스마트스토어_리뷰추출기.ViewModels
             // Environment info is read first, before the update check and before any page is
             // built.
             Module_Main.ReadEnvironmentInfo();
-            string Hdd = Module_Main.GetHdd();
             Ver = "Ver.1.0.2";
             // Runs before any page is created. If the user accepts the update, shutdown is
             // requested before the pages exist.
@@ -172,7 +171,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                             Application.Current.Shutdown();
                         });
                     }
-                    catch (Exception e2)
+                    catch (Exception)
                     {
                         Module_Main._MainWindow.Dispatcher.Invoke(() =>
                         {

@@ -239,11 +239,9 @@ namespace 스마트스토어_리뷰추출기.ViewModels
         /// </summary>
         public string CalcWidth(string W1, string W2)
         {
-            string strRes = string.Empty;
             double tnum = double.Parse(W1) / 900;
 
-            strRes = (double.Parse(W2) * tnum).ToString();
-            return strRes;
+            return (double.Parse(W2) * tnum).ToString();
         }
 
         public void WindowMaximize(System.Windows.Window mainWindow)

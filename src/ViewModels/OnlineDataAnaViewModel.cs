@@ -23,7 +23,6 @@ namespace 스마트스토어_리뷰추출기.ViewModels
     public class OnlineDataAnaViewModel : ObservableObject, IPageViewModel
     {
 
-        private ICommand _changePageCommand;
 
         MainWindowModel mainWindowModel;
         public OnlineMainViewModel onlineMainViewModel { get; set; } = null;
@@ -68,7 +67,6 @@ namespace 스마트스토어_리뷰추출기.ViewModels
         /// not 2.
         /// </summary>
         private List<Store> _TargetS = new List<Store>();
-        private IEnumerable<string> _Pies = null;
 
         private ICommand _ChartClickCommand;
         private ICommand _ChartClick1Command;
@@ -902,7 +900,6 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                     _N = n;
                     var Series = new SeriesCollection();
 
-                    var stores = Module_Main.StoreList;
                     // Product mode (n 2) counts only the checked products and needs no drawn URL.
                     // Otherwise a missing key throws here and ends the run. MakeGraph checked
                     // only SURL, which is the same key only when n is 0.
@@ -918,7 +915,6 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                         Items = graphMethod.GetItems(n, S_D, E_D, Check_Option, URL);
 
                     if (Items.Count() == 0) Module_Main.ShowMessageBox("", "해당 항목에 대한 데이터가 없습니다.");
-                    List<Store> TargetS = null;
 
 
                     // The product name is taken from the first review of the drawn URL, except in
@@ -936,7 +932,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                     var mon = Months.Count(); var year = Years.Count(); var day = Days.Count();
                     Labels = Months.ToArray();
 
-                    int index = 0; var index1 = 0;
+                    var index1 = 0;
                     // Each array has one slot more than its label count. Only the first Count - 1
                     // slots are summed into the totals row below.
                     var M = new int[mon + 1]; var D = new int[day + 1]; var Y = new int[year + 1];
@@ -1131,7 +1127,6 @@ namespace 스마트스토어_리뷰추출기.ViewModels
 
                 var stores = Module_Main.StoreList;
                 var Products = Module_Main.ProductList;
-                var Target = new List<Store>();
 
                 string S_D = DateTime.Parse(SDate).ToString("yyyy-MM-dd");
                 string E_D = DateTime.Parse(EDate).ToString("yyyy-MM-dd");
@@ -1584,12 +1579,10 @@ namespace 스마트스토어_리뷰추출기.ViewModels
 
                     Labels = Dates.ToArray();
 
-                    // index is reset in the loop but never read.
-                    int index = 1; var prev = string.Empty;
+                    var prev = string.Empty;
                     Dictionary<string, int> dictionary = new Dictionary<string, int>();
                     foreach (var item in Tmp)
                     {
-                        index = 1;
                         // As in MakeMainGraph, only consecutive duplicate names are skipped. A
                         // repeated name further on would make dictionary.Add throw.
                         if (item == prev)
@@ -1952,7 +1945,6 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                             int index1 = 1;
                             foreach (var item in TempList)
                             {
-                                List<string> D = null;
                                 tmp = "";
                                 tmp += index1++.ToString().Replace("\r", "").Replace("\n", "").Trim() + ",";
                                 tmp += item.Name.Replace("\r", "").Replace("\n", "").Trim() + ",";
@@ -1982,7 +1974,6 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                             int index1 = 1;
                             foreach (var item in TempList)
                             {
-                                List<string> D = null;
                                 tmp = "";
                                 tmp += index1++.ToString().Replace("\r", "").Replace("\n", "").Trim() + ",";
                                 tmp += item.Name.Replace("\r", "").Replace("\n", "").Trim() + ",";

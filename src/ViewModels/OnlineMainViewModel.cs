@@ -462,7 +462,6 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                 else
                 {
                     for (var i = 0; i < PageList.Count(); i++) PageList[i].BackColor = "Transparent";
-                    var p1 = new Page();
                     PageList.Clear();
                     var page = new Page();
                     page.Visible1 = "Hidden";
@@ -532,7 +531,6 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                 else
                 {
                     for (var i = 0; i < PageList.Count(); i++) PageList[i].BackColor = "Transparent";
-                    var p1 = new Page();
                     PageList.Clear();
                     var page = new Page();
                     page.Visible1 = "Hidden";
@@ -621,7 +619,6 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                             stores = Allstores[int.Parse(PageList[i].IDX) - 1];
                         }
                     }
-                    var page = new Page();
                     // If no earlier button was found, the first button is selected.
                     if (f != 2)
                     {
@@ -672,7 +669,6 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                             stores = Allstores[int.Parse(PageList[i].IDX) - 1];
                         }
                     }
-                    var page = new Page();
                     if (f != 2)
                     {
                         PageList[PageList.Count() - 3].BackColor = "#2ca052";
@@ -755,19 +751,15 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                         int cnt = 0;
                         for (int i = 0; i < Allstores.Count; i++)
                         {
-                            var tempStr = string.Empty;
                             foreach (var item in Allstores[i])
                             {
                                 // A row that fails, for example on a null field, is left out and
                                 // the remaining rows are still written.
                                 try
                                 {
-                                    y = "";
-                                    y = "";
-
                                     // Commas inside fields are replaced with underscores because
                                     // fields are joined by plain commas with no quoting.
-                                    y += (cnt++ + 1) + "," + item.ProductName.Replace(',', '_') + "," + item.OptionName.Replace(',', '_') + "," + item.BuyerID.Replace(',', '_') + "," + item.StarScore.Replace(',', '_') + "," + item.RankingScore.Replace(',', '_') + "," + item.reviewContent.Replace(',', '_') + "," + item.reviewDate.Replace(',', '_') + "," + item.URL.Replace(',', '_');
+                                    y = (cnt++ + 1) + "," + item.ProductName.Replace(',', '_') + "," + item.OptionName.Replace(',', '_') + "," + item.BuyerID.Replace(',', '_') + "," + item.StarScore.Replace(',', '_') + "," + item.RankingScore.Replace(',', '_') + "," + item.reviewContent.Replace(',', '_') + "," + item.reviewDate.Replace(',', '_') + "," + item.URL.Replace(',', '_');
 
                                     o.WriteLine(y);
                                 }
@@ -927,7 +919,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                     }
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
             }
         }
@@ -1027,7 +1019,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                             URLList.Add(URLS);
                             Module_Main.URLLIST.Add(URLS.URL);
                         }
-                        catch (Exception e)
+                        catch (Exception)
                         {
 
                         }
@@ -1043,7 +1035,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                     }
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 Module_Main.ShowMessageBox("", "파일을 읽을 수 없습니다.");
             }
@@ -1230,7 +1222,6 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                             var page_cnt = 1;
                             var tc = 0;
                             var totalReviews = "";
-                            var nCnt = 0;
                             List<string> overlap = new List<string>();
 
                             List<Store> TempList = new List<Store>();
@@ -1336,7 +1327,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                                         store.reviewDateMonth =
                                             DateTime.Parse(j["createDate"].ToString()).ToString("yyyy.MM");
                                         if ((j["repurchase"] == null)) store.ReBuy = false;
-                                        else store.ReBuy = j["repurchase"].ToString().ToLower() == "false" ? false : true;
+                                        else store.ReBuy = j["repurchase"].ToString().ToLower() != "false";
 
                                         // Reviews arrive newest first, so the first one older than
                                         // SDate ends this address; bre stops the outer page loop
@@ -1429,7 +1420,6 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                                 if (bre == 1) break;
                             }
                             tc += int.Parse(totalReviews);
-                            nCnt++;
 
                         #endregion
 
