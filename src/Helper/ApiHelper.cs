@@ -12,6 +12,7 @@ using System.Windows;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using 스마트스토어_리뷰추출기.Models;
+using 스마트스토어_리뷰추출기.Utils;
 
 #endregion USING
 
@@ -71,7 +72,7 @@ namespace 스마트스토어_리뷰추출기.Helper
 
             // The request is sent before the try block, so anything POST throws reaches the caller
             // instead of turning into false.
-            string response = 스마트스토어_리뷰추출기.Utils.WebController.POST(request,  ApiHelper.Method + ApiHelper.Host + ControllerPath);
+            string response = WebController.POST(request,  ApiHelper.Method + ApiHelper.Host + ControllerPath);
 
             try
             {
@@ -117,10 +118,10 @@ namespace 스마트스토어_리뷰추출기.Helper
                 request.Add("dbControl", "duplicationMemberIDCK");
                 // User-entered values are URL-encoded here before being handed to POST. Fixed
                 // codes and hdd() are passed as they are.
-                request.Add("m_id", System.Web.HttpUtility.UrlEncode(UserID));
+                request.Add("m_id", HttpUtility.UrlEncode(UserID));
                 request.Add("CLASS", ClassName);
                 // The duplication checks post to /lib/db.confirm.siso/ rather than ControllerPath.
-                string response = 스마트스토어_리뷰추출기.Utils.WebController.POST(request, Method + Host + "/lib/db.confirm.siso/");
+                string response = WebController.POST(request, Method + Host + "/lib/db.confirm.siso/");
                 if (string.IsNullOrEmpty(response)) { JReq.IsExcept = true; return JReq; }
 
                 JObject JOBJ_RET = JObject.Parse(response);
@@ -161,9 +162,9 @@ namespace 스마트스토어_리뷰추출기.Helper
             {
                 Dictionary<string, string> request = new Dictionary<string, string>();
                 request.Add("dbControl", "memberEMAILConfirm");
-                request.Add("m_email", System.Web.HttpUtility.UrlEncode(UserEmail));
+                request.Add("m_email", HttpUtility.UrlEncode(UserEmail));
                 request.Add("CLASS", ClassName);
-                string response = 스마트스토어_리뷰추출기.Utils.WebController.POST(request, Method + Host + "/lib/db.confirm.siso/");
+                string response = WebController.POST(request, Method + Host + "/lib/db.confirm.siso/");
                 if (string.IsNullOrEmpty(response)) { JReq.IsExcept = true; return JReq; }
 
                 JObject JOBJ_RET = JObject.Parse(response);
@@ -207,9 +208,9 @@ namespace 스마트스토어_리뷰추출기.Helper
             {
                 Dictionary<string, string> request = new Dictionary<string, string>();
                 request.Add("dbControl", "setCustomerMemberOTPPC");
-                request.Add("FROMTEL", System.Web.HttpUtility.UrlEncode(Num));
+                request.Add("FROMTEL", HttpUtility.UrlEncode(Num));
                 request.Add("CLASS", ClassName);
-                string response = 스마트스토어_리뷰추출기.Utils.WebController.POST(request,  Method + Host + ControllerPath);
+                string response = WebController.POST(request,  Method + Host + ControllerPath);
 
                 if (string.IsNullOrEmpty(response)) { JReq.IsExcept = true; return null; }
 
@@ -256,10 +257,10 @@ namespace 스마트스토어_리뷰추출기.Helper
             {
                 Dictionary<string, string> request = new Dictionary<string, string>();
                 request.Add("dbControl", "getMemberIDFind");
-                request.Add("m_hp", System.Web.HttpUtility.UrlEncode(userEmail));
-                request.Add("m_name", System.Web.HttpUtility.UrlEncode(userName));
+                request.Add("m_hp", HttpUtility.UrlEncode(userEmail));
+                request.Add("m_name", HttpUtility.UrlEncode(userName));
                 request.Add("CLASS", ClassName);
-                string response = 스마트스토어_리뷰추출기.Utils.WebController.POST(request, Method + Host + ControllerPath);
+                string response = WebController.POST(request, Method + Host + ControllerPath);
 
                 if (string.IsNullOrEmpty(response)) { JReq.IsExcept = true; return false; }
 
@@ -306,11 +307,11 @@ namespace 스마트스토어_리뷰추출기.Helper
             {
                 Dictionary<string, string> request = new Dictionary<string, string>();
                 request.Add("dbControl", "getFindMemberPW");
-                request.Add("m_hp", System.Web.HttpUtility.UrlEncode(userHP));
-                request.Add("m_name", System.Web.HttpUtility.UrlEncode(userName));
-                request.Add("m_email", System.Web.HttpUtility.UrlEncode(userEmail));
+                request.Add("m_hp", HttpUtility.UrlEncode(userHP));
+                request.Add("m_name", HttpUtility.UrlEncode(userName));
+                request.Add("m_email", HttpUtility.UrlEncode(userEmail));
                 request.Add("CLASS", ClassName);
-                string response = 스마트스토어_리뷰추출기.Utils.WebController.POST(request, Method + Host + ControllerPath);
+                string response = WebController.POST(request, Method + Host + ControllerPath);
 
                 if (string.IsNullOrEmpty(response)) { JReq.IsExcept = true; return false; }
 
@@ -382,13 +383,13 @@ namespace 스마트스토어_리뷰추출기.Helper
 
                 Dictionary<string, string> request = new Dictionary<string, string>();
                 request.Add("dbControl", "setMemberUserRegi");
-                request.Add("m_id", System.Web.HttpUtility.UrlEncode(ID));
-                request.Add("m_pass", System.Web.HttpUtility.UrlEncode(PW));
-                request.Add("m_pass_confirm", System.Web.HttpUtility.UrlEncode(CHKPWD));
-                request.Add("m_name", System.Web.HttpUtility.UrlEncode(Name));
-                request.Add("m_hp1", System.Web.HttpUtility.UrlEncode(Num1));
-                request.Add("m_hp2", System.Web.HttpUtility.UrlEncode(Num2));
-                 request.Add("m_email", System.Web.HttpUtility.UrlEncode(Email));
+                request.Add("m_id", HttpUtility.UrlEncode(ID));
+                request.Add("m_pass", HttpUtility.UrlEncode(PW));
+                request.Add("m_pass_confirm", HttpUtility.UrlEncode(CHKPWD));
+                request.Add("m_name", HttpUtility.UrlEncode(Name));
+                request.Add("m_hp1", HttpUtility.UrlEncode(Num1));
+                request.Add("m_hp2", HttpUtility.UrlEncode(Num2));
+                 request.Add("m_email", HttpUtility.UrlEncode(Email));
                 // These fixed fields go with every sign-up, whatever the input.
                 request.Add("partnerIDX", "2");
                 request.Add("partnerID", "telritra");
@@ -396,7 +397,7 @@ namespace 스마트스토어_리뷰추출기.Helper
                 request.Add("m_hardware_no", Module_Main.hdd());
                 request.Add("CONNECTCODE", "PC");
                 request.Add("CLASS", ClassName);
-                string response = 스마트스토어_리뷰추출기.Utils.WebController.POST(request, Method + Host + ControllerPath);
+                string response = WebController.POST(request, Method + Host + ControllerPath);
 
 
                 if (string.IsNullOrEmpty(response)) { JReq.IsExcept = true; return false; }
@@ -434,15 +435,15 @@ namespace 스마트스토어_리뷰추출기.Helper
             try
             {
                 Dictionary<string, string> request = new Dictionary<string, string>();
-                request.Add("m_id", System.Web.HttpUtility.UrlEncode(userId));
-                request.Add("m_pass", System.Web.HttpUtility.UrlEncode(userPwd));
+                request.Add("m_id", HttpUtility.UrlEncode(userId));
+                request.Add("m_pass", HttpUtility.UrlEncode(userPwd));
                 request.Add("dbControl", "setMemberPCUserLoginCk");
                 request.Add("HARDWARE_NO", Module_Main.hdd()); 
                 request.Add("m_lite_is", "N"); 
                 request.Add("CONNECTCODE", "PC");
 
                 request.Add("CLASS", ClassName);
-                string response = 스마트스토어_리뷰추출기.Utils.WebController.POST(request,  Method + Host + ControllerPath);
+                string response = WebController.POST(request,  Method + Host + ControllerPath);
 
 
                 if (string.IsNullOrEmpty(response)) { JReq.IsExcept = true; return false; }
@@ -478,14 +479,14 @@ namespace 스마트스토어_리뷰추출기.Helper
             try
             {
                 Dictionary<string, string> request = new Dictionary<string, string>();
-                request.Add("m_id", System.Web.HttpUtility.UrlEncode(userId));
-                request.Add("m_pass", System.Web.HttpUtility.UrlEncode(userPwd));
+                request.Add("m_id", HttpUtility.UrlEncode(userId));
+                request.Add("m_pass", HttpUtility.UrlEncode(userPwd));
                 request.Add("dbControl", "setMemberUserLoginCk");
                 request.Add("HARDWARE_NO", Module_Main.hdd());            
                 request.Add("m_lite_is", "N");
                 request.Add("CLASS", ClassName);
                 request.Add("CONNECTCODE", "PC");
-                string response = 스마트스토어_리뷰추출기.Utils.WebController.POST(request,  Method + Host + ControllerPath);
+                string response = WebController.POST(request,  Method + Host + ControllerPath);
 
                 if (string.IsNullOrEmpty(response)) { JReq.IsExcept = true; return null; }
 
@@ -540,7 +541,7 @@ namespace 스마트스토어_리뷰추출기.Helper
                 request.Add("dbControl", "getNotice5");
              
 
-                string response = 스마트스토어_리뷰추출기.Utils.WebController.POST(request,   Method + Host + ControllerPath);
+                string response = WebController.POST(request,   Method + Host + ControllerPath);
                 JObject datum = JObject.Parse(response);
 
                 if (datum["result"].ToString().Equals("Y"))
@@ -595,7 +596,7 @@ namespace 스마트스토어_리뷰추출기.Helper
                 request.Add("dbControl", "getBankInfo");
 
 
-                string response = 스마트스토어_리뷰추출기.Utils.WebController.POST(request, Method + Host + ControllerPath);
+                string response = WebController.POST(request, Method + Host + ControllerPath);
                 JObject datum = JObject.Parse(response);
 
 

@@ -182,11 +182,11 @@ namespace 스마트스토어_리뷰추출기.ViewModels
             return System.Uri.TryCreate(url, System.UriKind.Absolute, out uri)
                 && (uri.Scheme == System.Uri.UriSchemeHttp || uri.Scheme == System.Uri.UriSchemeHttps);
         }
-        private System.Collections.ObjectModel.ObservableCollection<스마트스토어_리뷰추출기.Models.BoardItemData> _NoticeList = new System.Collections.ObjectModel.ObservableCollection<BoardItemData>();
+        private ObservableCollection<BoardItemData> _NoticeList = new ObservableCollection<BoardItemData>();
         // The notices of the last load, which the search filters.
         private ObservableCollection<BoardItemData> _LoadedNotices = new ObservableCollection<BoardItemData>();
 
-        public System.Collections.ObjectModel.ObservableCollection<스마트스토어_리뷰추출기.Models.BoardItemData> NoticeList
+        public ObservableCollection<BoardItemData> NoticeList
         {
             get
             {
@@ -224,7 +224,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                     // Replaces the collection instead of filling it. Bindings must follow the
                     // NoticeList property, not hold the old instance. A resultData of another type
                     // leaves the list null.
-                    NoticeList = _LoadedNotices = rd.resultData as System.Collections.ObjectModel.ObservableCollection<BoardItemData>;
+                    NoticeList = _LoadedNotices = rd.resultData as ObservableCollection<BoardItemData>;
                 IsLoadVisible = "Hidden";
             })
             { IsBackground = true };
