@@ -16,9 +16,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
 {
     public class OnlineMainViewModel: ObservableObject, IPageViewModel
     {
-        #region Fodiy
         public static List<Store> TempStore { get; set; } = new List<Store>();
-        #endregion
 
         #region
 
@@ -737,7 +735,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                     AddLog("엑셀저장작업을 합니다.");
                     // The count in the file name assumes every slice but the last holds 50, e.g.
                     // three slices with 12 in the last gives 112.
-                    var fileName = " [ N사스토어리뷰추출기_" + DateTime.Now.ToString("yyyyMMddhhmm") + " ] " + (((Allstores.Count() - 1) * 50) + Allstores[(Allstores.Count() - 1)].Count()) + "개.csv";
+                    var fileName = " [ N사스토어리뷰추출기_" + DateTime.Now.ToString("yyyyMMddhhmm") + " ] " + (((Allstores.Count() - 1) * 50) + Allstores[Allstores.Count() - 1].Count()) + "개.csv";
                     var y = "";
                     var f = new FileStream(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory), fileName), FileMode.Create, FileAccess.Write);
                     var o = new StreamWriter(f, Encoding.UTF8);
@@ -1326,7 +1324,7 @@ namespace 스마트스토어_리뷰추출기.ViewModels
                                             DateTime.Parse(j["createDate"].ToString()).ToString("yyyy");
                                         store.reviewDateMonth =
                                             DateTime.Parse(j["createDate"].ToString()).ToString("yyyy.MM");
-                                        if ((j["repurchase"] == null)) store.ReBuy = false;
+                                        if (j["repurchase"] == null) store.ReBuy = false;
                                         else store.ReBuy = j["repurchase"].ToString().ToLower() != "false";
 
                                         // Reviews arrive newest first, so the first one older than
